@@ -5,6 +5,10 @@
  */
 using UnityEngine;
 
+public enum Grap {
+	Fast, Good
+}
+
 public class Check : MonoBehaviour
 {
     public static bool CK;

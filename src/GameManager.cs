@@ -7,12 +7,17 @@
  * popUpWindowsDelay real seconds. Start must load the save before the weapon is set up, because
  * the weapon index comes from it.
  */
-using MainDataBase;
+using static MainDataBase;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
+
+public enum BonusPanelProperties
+{
+    BonusDamage, Crystals, HealthBottle, MaxBottleCount, MaxHP, LevelUp, BonusExp
+}
 
 public class GameManager : MonoBehaviour
 {

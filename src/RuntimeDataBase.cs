@@ -6,6 +6,18 @@ using System;
 using UnityEngine;
 using Object = UnityEngine.Object;
 
+public enum DifficultConfig {
+	Easy, Normal, Hard
+}
+
+public enum RuntimeWeatherConfig {
+	None, Rain, Snow
+}
+
+public enum RuntimeTerrainConfig {
+	Normal, Snow
+}
+
 
 public class RuntimeDataBase : MonoBehaviour
 {

@@ -8,7 +8,7 @@
  */
 using System.Collections;
 using DAShooter;
-using MainDataBase;
+using static MainDataBase;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;

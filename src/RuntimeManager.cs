@@ -3,7 +3,7 @@
  * after start sets both health bottle counts to eight.
  */
 using System.Collections;
-using MainDataBase;
+using static MainDataBase;
 using UnityEngine;
 
 public class RuntimeManager : MonoBehaviour
