@@ -29,7 +29,7 @@ namespace UnityEngine
 
         public static void Reset(string playerPrefsFile)
         {
-            foreach (var g in objects) g.destroyed = true;
+            foreach (var c in objects.SelectMany(g => g.components.Append<Object>(g))) c.destroyed = true;
             objects.Clear();
             destroyQueue.Clear();
             coroutines.Clear();
