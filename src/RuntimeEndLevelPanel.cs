@@ -84,7 +84,7 @@ public class RuntimeEndLevelPanel : MonoBehaviour
                         BonusCoinsReward = 2;
 
                         DataBase.TotalKillCount += GameManager.Manager.EnemiesKilledcount;
-                        DataBase.MoneyCount += totalScore / 2;
+                        DataBase.MoneyCount += totalScore / 2 + BonusCoinsReward;
                         break;
                     case DifficultConfig.Normal:
                         BonusCoinsReward = 5;
@@ -242,6 +242,7 @@ public class RuntimeEndLevelPanel : MonoBehaviour
         // 30 + 40 + 5 = 135. The time is truncated to whole seconds and the division is integer,
         // so 405 seconds also gives 59 from the time term.
         totalScore = (LEVEL_TIME_COMPLETED_MODIFICATOR - (int)TimeCompleted) / 10 + (ExpirienceCompleted) + (Kill * 2) + BonusCoinsReward;
+        GameManager.Manager.Scores = totalScore;
     }
    
     public void MainMenuButtonPress()

@@ -1,5 +1,5 @@
 /*
- * Each frame resets the item's height while keeping x and z.
+ * Each frame sets the item's height from the time while keeping x and z, so it floats up and down.
  */
 using UnityEngine;
 
@@ -13,7 +13,7 @@ public class ShakingPickUpItem : MonoBehaviour
 
 	void Update()
 	{
-		// PingPong(1.4, 4) is 1.4, so y is always 1.4.
-		myTransform.position = new Vector3(transform.position.x, Mathf.PingPong(0.8f + 0.6f, 4), transform.position.z);
+		// PingPong moves y between 0 and 4 and back as the time grows, starting from 1.4.
+		myTransform.position = new Vector3(transform.position.x, Mathf.PingPong(Time.time + 0.8f + 0.6f, 4), transform.position.z);
 	}
 }
