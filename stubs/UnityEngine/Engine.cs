@@ -307,7 +307,6 @@ namespace UnityEngine
             Values.TryGetValue(key, out var v) && int.TryParse(v, out var n) ? n : defaultValue;
 
         public static void SetInt(string key, int value) => SetString(key, value.ToString());
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) ? v : defaultValue;
 
         public static void SetString(string key, string value)
         {
@@ -330,12 +329,11 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
-        public int buildIndex;
     }
 
     public static class SceneManager
     {
         public static void LoadScene(string sceneName) => Engine.pending = sceneName;
-        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveSceneName, buildIndex = Engine.activeScene };
+        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveSceneName };
     }
 }
