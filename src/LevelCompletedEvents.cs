@@ -1,6 +1,7 @@
 /*
- * Shows the cursor, works out the next mission number from the active scene name and raises the
- * stored unlock count, so the buttons can then load that mission, the menu or the final scene.
+ * Shows the cursor, works out the next mission number from the active scene name, raises the
+ * stored unlock count and saves the player's progress, so the buttons can then load that mission,
+ * the menu or the final scene.
  */
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -27,6 +28,7 @@ public class LevelCompletedEvents : MonoBehaviour
 		{
 			PlayerPrefs.SetInt(StringManager.UnlockLevelCount, LoadingLevelIndex);
 		}
+		MainDataBase.DataBase.SaveGame();
 	}
 	
 	public void NextLevelLoading()

@@ -12,12 +12,13 @@ public class LoadLevelManager : MonoBehaviour
 	void OnEnable()
 	{
 		Debug.Log("[LoadLevelManager] Инициализация");
-		// With a count of 3, buttons 0 to 2 get scenes 1 to 3 and button 2 is current; the list
-		// needs at least that many entries.
-		for (int i = 0; i < LoadLevelDataBase.LevelDataBase.UnlockLevelCount; i++)
+		// With a count of 3, buttons 0 to 2 get scenes 1 to 3 and button 2 is current; a count past
+		// the buttons stops at the last one, which is then current.
+		int count = Mathf.Min(LoadLevelDataBase.LevelDataBase.UnlockLevelCount, LevelbuttonsList.Count);
+		for (int i = 0; i < count; i++)
 		{
 			
-			if (i == LoadLevelDataBase.LevelDataBase.UnlockLevelCount-1 || LoadLevelDataBase.LevelDataBase.UnlockLevelCount == 1) {
+			if (i == count-1 || LoadLevelDataBase.LevelDataBase.UnlockLevelCount == 1) {
 				LevelbuttonsList[i].GetComponent<LoadLevelLogic>().isCurrentLevel = true;
 			}
 			LevelbuttonsList[i].GetComponent<LoadLevelLogic>().isLocked = true;

@@ -62,6 +62,7 @@ namespace UnityEngine
         public static float Floor(float f) => MathF.Floor(f);
         public static int FloorToInt(float f) => (int)MathF.Floor(f);
         public static float Max(float a, float b) => Math.Max(a, b);
+        public static int Min(int a, int b) => Math.Min(a, b);
         public static float Clamp01(float f) => Math.Clamp(f, 0f, 1f);
 
         // Goes from 0 up to length and back, over and over, as t grows.
