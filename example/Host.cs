@@ -13,6 +13,9 @@ using UnityEngine.UI;
 
 public static class Host
 {
+    // The last target walked to: the player leaves its trigger when walking on.
+    static GameObject walkedTo;
+
     public static void Main()
     {
         Start("PlayerPrefs.txt");
@@ -50,11 +53,22 @@ public static class Host
                 var field = arg.Split(' ', 2);
                 Engine.Type(int.Parse(field[0]), field.Length > 1 ? field[1] : string.Empty);
                 break;
-            case "walk": Walk(Find(arg), "OnTriggerEnter", Vector3.zero); break;
-            case "leave": Walk(Find(arg), "OnTriggerExit", new Vector3(50, 0, 0)); break;
+            case "walk":
+                var target = Find(arg);
+                if (walkedTo) Walk(walkedTo, "OnTriggerExit", target.transform.position - walkedTo.transform.position);
+                Walk(walkedTo = target, "OnTriggerEnter", Vector3.zero);
+                break;
+            case "leave":
+                Walk(Find(arg), "OnTriggerExit", new Vector3(50, 0, 0));
+                walkedTo = null;
+                break;
             case "kill":
                 UnityEngine.Object.Destroy(Find(arg));
                 GameManager.Manager.EnemiesKilledcount++;
+                break;
+            case "hit":
+                var shot = arg.Split(' ');
+                Find(shot[0]).GetComponent<CharacterDamage>().hitPoints -= float.Parse(shot[1], CultureInfo.InvariantCulture);
                 break;
             case "die":
                 GameObject.FindGameObjectWithTag("MainPlayer").GetComponent<FPSPlayer>().hitPoints = 0;
@@ -103,7 +117,7 @@ public static class Host
     static string Show()
     {
         var screen = new StringBuilder("scene " + SceneManager.GetActiveScene().name + "\n");
-        foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy))
+        foreach (var g in Engine.Objects.Where(g => g.activeInHierarchy && !UnderDisabledCanvas(g)))
         {
             var parts = new List<string>();
             var text = g.GetComponent<TextMeshProUGUI>()?.text ?? g.GetComponent<Text>()?.text;
@@ -113,6 +127,12 @@ public static class Host
             var toggle = g.GetComponent<Toggle>();
             if (toggle != null) parts.Add(toggle.isOn ? "on" : "off");
             if (g.GetComponent<IPointerClickHandler>() != null || g.GetComponent<IPointerDownHandler>() != null) parts.Add("button");
+            var p = g.transform.position;
+            if (g.GetComponent<Collider>() != null) parts.Add(FormattableString.Invariant($"at {p.x:0.00} {p.y:0.00} {p.z:0.00}"));
+            var player = g.GetComponent<FPSPlayer>();
+            if (player != null) parts.Add(FormattableString.Invariant($"hp {player.hitPoints}/{player.maximumHitPoints}"));
+            var damage = g.GetComponent<CharacterDamage>();
+            if (damage != null) parts.Add(FormattableString.Invariant($"hp {damage.hitPoints}"));
             if (parts.Count > 0) screen.AppendLine("  " + g.name + ": " + string.Join(", ", parts));
         }
         foreach (var item in Engine.DrawList)
@@ -121,5 +141,13 @@ public static class Host
             screen.AppendLine(FormattableString.Invariant($"  gui {item.Kind}{(item.Field > 0 ? " " + item.Field : "")} ({r.x:0},{r.y:0} {r.width:0}x{r.height:0}) \"{item.Text}\"{(item.Enabled ? "" : " disabled")}"));
         }
         return screen.ToString();
+    }
+
+    // A disabled Canvas draws nothing of itself or what lies under it.
+    static bool UnderDisabledCanvas(GameObject g)
+    {
+        for (var t = g.transform; t != null; t = t.parent)
+            if (t.GetComponent<Canvas>() is Canvas canvas && !canvas.enabled) return true;
+        return false;
     }
 }

@@ -18,9 +18,9 @@ static class Scenes
     {
         Engine.AddScene("Logo", Logo);
         Engine.AddScene("MenuLevel", Menu);
-        Engine.AddScene("Mission1", Mission);
-        Engine.AddScene("Mission2", Mission);
-        Engine.AddScene("Mission3", Mission);
+        Engine.AddScene("Mission1", () => Mission(false));
+        Engine.AddScene("Mission2", () => Mission(false));
+        Engine.AddScene("Mission3", () => Mission(true));
         Engine.AddScene("RandomMap", RandomMap);
         Engine.AddScene("FinalLevel", Final);
     }
@@ -54,7 +54,19 @@ static class Scenes
         return image;
     }
 
-    static Toggle Toggle(string name, GameObject parent) => Obj(name, parent).AddComponent<Toggle>();
+    static Toggle Toggle(string name, GameObject parent, ToggleGroup group = null)
+    {
+        var toggle = Obj(name, parent).AddComponent<Toggle>();
+        toggle.group = group;
+        return toggle;
+    }
+
+    // A set of radio toggles: its controller, on an object that also holds their ToggleGroup.
+    static (T controller, ToggleGroup group) Radio<T>(string name, GameObject parent) where T : MonoBehaviour, new()
+    {
+        var g = Obj(name, parent);
+        return (g.AddComponent<T>(), g.AddComponent<ToggleGroup>());
+    }
 
     static GameObject Button(string name, GameObject parent, UnityAction onPress)
     {
@@ -92,16 +104,17 @@ static class Scenes
         Obj("RuntimeDataBase").AddComponent<RuntimeDataBase>();
     }
 
+    // The first scene holds Check, which keeps itself for the whole run.
     static void Logo()
     {
         Img("Logo", null, 1f, "Logo").gameObject.AddComponent<LogoScene>();
+        Obj("Check").AddComponent<Check>();
     }
 
     static void Menu()
     {
         Overlay();
         DataBases();
-        Obj("Check").AddComponent<Check>();
         Obj("LevelDataBase").AddComponent<LoadLevelDataBase>();
         var click = Obj("Clocksound");
         click.AddComponent<AudioSource>();
@@ -178,28 +191,30 @@ static class Scenes
             selection.Fast = fast;
             selection.Good = good;
         }
+        Button("SettingsCloseBtn", settings, () => settings.SetActive(false));
 
-        var difficulty = Obj("DifficultyToggles", randomMap).AddComponent<DiffToogleController>();
-        difficulty.EasyT = Toggle("EasyToggle", randomMap);
-        difficulty.NormalT = Toggle("NormalToggle", randomMap);
-        difficulty.HardT = Toggle("HardToggle", randomMap);
-        var size = Obj("SizeToggles", randomMap).AddComponent<DungeonLevelToogleController>();
-        size.Level1T = Toggle("Size1Toggle", randomMap);
-        size.Level2T = Toggle("Size2Toggle", randomMap);
-        size.Level3T = Toggle("Size3Toggle", randomMap);
-        size.Level4T = Toggle("Size4Toggle", randomMap);
-        size.Level5T = Toggle("Size5Toggle", randomMap);
-        var weather = Obj("WeatherToggles", randomMap).AddComponent<WeatherToogleController>();
-        weather.StandartT = Toggle("ClearToggle", randomMap);
-        weather.RainT = Toggle("RainToggle", randomMap);
-        weather.SnowT = Toggle("SnowToggle", randomMap);
-        var terrain = Obj("TerrainToggles", randomMap).AddComponent<TerrainToogleController>();
-        terrain.StandartT = Toggle("NormalTerrainToggle", randomMap);
-        terrain.WinterT = Toggle("WinterToggle", randomMap);
+        var (difficulty, difficultyGroup) = Radio<DiffToogleController>("DifficultyToggles", randomMap);
+        difficulty.EasyT = Toggle("EasyToggle", randomMap, difficultyGroup);
+        difficulty.NormalT = Toggle("NormalToggle", randomMap, difficultyGroup);
+        difficulty.HardT = Toggle("HardToggle", randomMap, difficultyGroup);
+        var (size, sizeGroup) = Radio<DungeonLevelToogleController>("SizeToggles", randomMap);
+        size.Level1T = Toggle("Size1Toggle", randomMap, sizeGroup);
+        size.Level2T = Toggle("Size2Toggle", randomMap, sizeGroup);
+        size.Level3T = Toggle("Size3Toggle", randomMap, sizeGroup);
+        size.Level4T = Toggle("Size4Toggle", randomMap, sizeGroup);
+        size.Level5T = Toggle("Size5Toggle", randomMap, sizeGroup);
+        var (weather, weatherGroup) = Radio<WeatherToogleController>("WeatherToggles", randomMap);
+        weather.StandartT = Toggle("ClearToggle", randomMap, weatherGroup);
+        weather.RainT = Toggle("RainToggle", randomMap, weatherGroup);
+        weather.SnowT = Toggle("SnowToggle", randomMap, weatherGroup);
+        var (terrain, terrainGroup) = Radio<TerrainToogleController>("TerrainToggles", randomMap);
+        terrain.StandartT = Toggle("NormalTerrainToggle", randomMap, terrainGroup);
+        terrain.WinterT = Toggle("WinterToggle", randomMap, terrainGroup);
         var generate = randomMap.AddComponent<GeneratePAnelEvents>();
         generate.WaitingPanel = Obj("WaitingPanel", randomMap, false);
         Tmp("WaitingText", generate.WaitingPanel, "Generating the dungeon...");
         Button("GenerateBtn", randomMap, generate.PressGenerateButton);
+        Button("RandomMapCloseBtn", randomMap, () => randomMap.SetActive(false));
 
         var list = Obj("MissionsList", missions).AddComponent<LoadLevelManager>();
         list.LevelbuttonsList = new List<GameObject>();
@@ -296,7 +311,8 @@ static class Scenes
         g.AddComponent<ShakingPickUpItem>();
     }
 
-    static void Mission()
+    // Next leads on from the first missions; Final ends the last one.
+    static void Mission(bool last)
     {
         Overlay();
         DataBases();
@@ -326,9 +342,9 @@ static class Scenes
 
         var endPanel = Obj("EndPanel", hud, false);
         var completed = endPanel.AddComponent<LevelCompletedEvents>();
-        Button("NextBtn", endPanel, completed.NextLevelLoading);
+        if (last) Button("FinalBtn", endPanel, completed.GameCompleted);
+        else Button("NextBtn", endPanel, completed.NextLevelLoading);
         Button("EndMenuBtn", endPanel, completed.MainMenu);
-        Button("FinalBtn", endPanel, completed.GameCompleted);
         Obj("EndBoardBtn", endPanel).AddComponent<BoardInGame>();
         var exit = Obj("LevelEnd").At(100);
         exit.AddComponent<Collider>();

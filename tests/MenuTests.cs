@@ -194,10 +194,21 @@ public class MenuTests : Play
         Run("click HardToggle", "click Size3Toggle", "click RainToggle", "click WinterToggle");
         Assert.Equal((DifficultConfig.Hard, 3, RuntimeWeatherConfig.Rain, RuntimeTerrainConfig.Snow),
             (settings.Difficult, settings.DunLevel, settings.RuntimeWeather, settings.RuntimeTerrain));
-        // Turning a toggle off still writes its own value.
-        Run("click EasyToggle", "click HardToggle");
+        var difficulties = new[] { "EasyToggle", "NormalToggle", "HardToggle" };
+        Assert.Equal(new[] { "HardToggle" }, difficulties.Where(On));
+        // The choice that is on stays on when clicked again, and still writes its value.
+        Run("click HardToggle");
+        Assert.Equal(new[] { "HardToggle" }, difficulties.Where(On));
         Assert.Equal(DifficultConfig.Hard, settings.Difficult);
+        // The toggle turned off writes first, then the one turned on.
+        Run("click EasyToggle");
+        Assert.Equal(DifficultConfig.Easy, settings.Difficult);
+        Assert.Equal(new[] { "EasyToggle" }, difficulties.Where(On));
+        Run("click RandomMapCloseBtn");
+        Assert.False(Active("RandomMapPanel"));
     }
+
+    static bool On(string toggle) => Find(toggle).GetComponent<UnityEngine.UI.Toggle>().isOn;
 
     [Fact]
     public void GenerateUnlocksAchievementEightShowsTheWaitingPanelAndLoadsTheMap()
@@ -220,6 +231,14 @@ public class MenuTests : Play
         Run("click GoodBtn");
         Assert.Equal((1, Grap.Good, true, false), (QualitySettings.GetQualityLevel(), Check.G,
             Find("GoodToggle").GetComponent<UnityEngine.UI.Toggle>().isOn, Find("FastToggle").GetComponent<UnityEngine.UI.Toggle>().isOn));
+        Run("click SettingsCloseBtn");
+        Assert.False(Active("SettingsPanel"));
+
+        // After a mission and back, the settings still show the quality in effect.
+        Run("click StartBtn", "", "click Mission1Start", "", "key P", "click MenuBtn", "click LocalSaveBtn", "click SettingsBtn");
+        var screen = Run("show");
+        Assert.Contains("GoodToggle: on", screen);
+        Assert.Contains("FastToggle: off", screen);
         Run("click FastBtn");
         Assert.Equal((0, Grap.Fast), (QualitySettings.GetQualityLevel(), Check.G));
     }

@@ -52,10 +52,13 @@ public class MissionTests : Play
         Assert.False(Active("BonusPanel"));
 
         Load("Mission1");
-        Run("walk DamagePickup", "leave DamagePickup");
+        // Walking on leaves the last pick-up: F applies only the one the player stands at.
+        Run("walk CrystalPickup", "walk DamagePickup", "key F");
+        Assert.Equal((0, 5), (Data.CrystalCount, Data.BaseDamage));
+        Run("walk CrystalPickup", "leave CrystalPickup");
         Assert.False(Active("ActionText"));
         Run("key F");
-        Assert.Equal(0, Data.BaseDamage);
+        Assert.Equal(0, Data.CrystalCount);
     }
 
     [Fact]
@@ -132,38 +135,48 @@ public class MissionTests : Play
     public void EnemyHealthBarShowsNearTheCamera()
     {
         Load("Mission1");
-        Run("walk EnemyZone", "");
-        Assert.True(Find("Enemy1HPBar").GetComponent<Canvas>().enabled);
-        Find("Enemy1").GetComponent<CharacterDamage>().hitPoints = 30;
-        Run("");
-        Assert.Equal(0.5f, Find("Enemy1HPFill").GetComponent<Image>().fillAmount);
-        Run("walk CrystalPickup", "");
-        Assert.False(Find("Enemy1HPBar").GetComponent<Canvas>().enabled);
+        Run("walk EnemyZone", "hit Enemy1 30");
+        Assert.Contains("Enemy1: at 62.00 0.00 0.00, hp 30\n  Enemy1HPFill: image  fill 0.5\n", Run("show"));
+        // Farther than 6 units from the camera, still in the zone, the bar is not drawn.
+        Find("MainPlayer").transform.position = new Vector3(52, 0, 0);
+        var screen = Run("", "show");
+        Assert.Contains("Enemy1: at", screen);
+        Assert.DoesNotContain("Enemy1HPFill", screen);
     }
 
     [Fact]
     public void PickUpsFloatUpAndDown()
     {
         Load("Mission1");
-        var heights = Enumerable.Range(0, 3).Select(i => Run("wait 0.5") + Find("CrystalPickup").transform.position.y).ToList();
-        Assert.Equal(3, heights.Distinct().Count());
-        Assert.All(heights, h => Assert.InRange(float.Parse(h), 0f, 4f));
-        Assert.Equal(10f, Find("CrystalPickup").transform.position.x);
+        var lines = Enumerable.Range(0, 3).Select(i => Run("wait 0.5", "show").Split('\n').First(l => l.Contains("CrystalPickup:"))).ToList();
+        Assert.Equal(3, lines.Distinct().Count());
+        Assert.All(lines, l => Assert.Matches(@"CrystalPickup: at 10\.00 [0-4]\.\d\d 10\.00$", l));
     }
 
     [Fact]
-    public void LevelExitShowsTheEndPanelUnlocksTheNextMissionAndMovesOn()
+    public void LevelExitShowsTheEndPanelUnlocksTheNextMissionSavesAndMovesOn()
     {
         Load("Mission1");
-        Run("walk LevelEnd");
+        Run("walk CrystalPickup", "key F", "walk LevelEnd");
         Assert.True(Active("EndPanel") && Player.restarting && Cursor.visible);
+        Assert.False(Active("FinalBtn"));
         Assert.Equal(2, PlayerPrefs.GetInt("UnlockLevelCount"));
-        Run("click NextBtn");
-        Assert.Equal("Mission2", Scene);
-        Run("", "walk LevelEnd");
+        Run("click NextBtn", "");
+        Assert.Equal(("Mission2", 2), (Scene, Data.CrystalCount));
+        Run("walk LevelEnd");
         Assert.Equal(3, PlayerPrefs.GetInt("UnlockLevelCount"));
         Run("click EndMenuBtn");
         Assert.Equal("MenuLevel", Scene);
+
+        Host.Start(prefs);
+        Load("Mission3");
+        Assert.Equal(2, Data.CrystalCount);
+        Run("walk LevelEnd");
+        Assert.False(Active("NextBtn"));
+        // With 4 unlocked and three mission buttons, the last one is current.
+        Run("click EndMenuBtn", "click LocalSaveBtn", "click StartBtn", "");
+        Assert.True(Active("Mission3Start"));
+        Assert.DoesNotContain("Exception", log.ToString());
         Load("Mission3");
         Run("walk LevelEnd", "click FinalBtn");
         Assert.Equal("FinalLevel", Scene);

@@ -1,4 +1,7 @@
 // Stand-in for the Unity engine: UI components, events, pointer handlers and TextMeshPro's text.
+using System.Collections.Generic;
+using System.Linq;
+
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
@@ -53,19 +56,40 @@ namespace UnityEngine.UI
         public class ToggleEvent : Events.UnityEvent<bool> { }
 
         bool on;
+        ToggleGroup inGroup;
         public ToggleEvent onValueChanged = new ToggleEvent();
 
-        // A change raises onValueChanged; setting the same value raises nothing.
+        public ToggleGroup group
+        {
+            get => inGroup;
+            set
+            {
+                inGroup?.toggles.Remove(this);
+                inGroup = value;
+                value?.toggles.Add(this);
+            }
+        }
+
+        // A change raises onValueChanged; setting the same value raises nothing. In a group, turning
+        // one on turns the others off first; the only one on stays on unless the group allows none.
         public bool isOn
         {
             get => on;
             set
             {
                 if (on == value) return;
-                on = value;
-                onValueChanged.Invoke(value);
+                on = value || inGroup != null && !inGroup.allowSwitchOff && !inGroup.toggles.Any(t => t != this && t.on);
+                if (on && inGroup != null)
+                    foreach (var other in inGroup.toggles.Where(t => t != this)) other.isOn = false;
+                onValueChanged.Invoke(on);
             }
         }
+    }
+
+    public class ToggleGroup : Behaviour
+    {
+        public bool allowSwitchOff;
+        internal readonly List<Toggle> toggles = new List<Toggle>();
     }
 }
 
