@@ -1,6 +1,7 @@
 /*
  * Finish screen: on enable it frees the cursor and unlocks an achievement. Two seconds after start
- * it resets the saved game, and its button loads the menu scene.
+ * it resets the saved game, and its button resets it too, in case it is pressed sooner, and loads
+ * the menu scene.
  */
 using UnityEngine;
 using System.Collections;
@@ -17,6 +18,7 @@ public class FinishGameEvents : MonoBehaviour {
 
     public void NewGamePressButton()
     {
+        MainDataBase.DataBase.ResetGame();
         SceneManager.LoadScene("MenuLevel");
     }
 

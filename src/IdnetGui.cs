@@ -161,8 +161,8 @@ public class IdnetGui : MonoBehaviour
     {
         // Because && binds tighter than ||, the first test is two whole alternatives:
         // Command+Alt+Shift+A or Control+Alt+Shift+A opens the secret window. Shift+P opens the
-        // profile and Shift+L logs out. Only KeyDown events count, so holding a key fires once per
-        // key event, not once per frame.
+        // profile and Shift+L logs out, unless a text field has the keyboard, where they are capitals.
+        // Only KeyDown events count, so holding a key fires once per key event, not once per frame.
         Event ev = Event.current;
         if (ev.type == EventType.KeyDown && ev.command && ev.alt && ev.shift && ev.keyCode == KeyCode.A
             || ev.type == EventType.KeyDown && ev.control && ev.alt && ev.shift && ev.keyCode == KeyCode.A)
@@ -170,11 +170,11 @@ public class IdnetGui : MonoBehaviour
             // All three shortcuts pass a null callback.
             Idnet.I.SecretWindow(null);
         }
-        if (ev.type == EventType.KeyDown && ev.shift && ev.keyCode == KeyCode.P)
+        if (ev.type == EventType.KeyDown && ev.shift && ev.keyCode == KeyCode.P && GUIUtility.keyboardControl == 0)
         {
             Idnet.I.Profile(null);
         }
-        if (ev.type == EventType.KeyDown && ev.shift && ev.keyCode == KeyCode.L)
+        if (ev.type == EventType.KeyDown && ev.shift && ev.keyCode == KeyCode.L && GUIUtility.keyboardControl == 0)
         {
             Idnet.I.Logout(null);
         }

@@ -1,6 +1,6 @@
 /*
- * Exposes the stored unlock count through a static instance set in Awake; the count is read in
- * Start with a default of 1, so readers see 0 before then.
+ * Exposes the stored unlock count through a static instance set in Awake, where the count is also
+ * read with a default of 1, so a mission list enabled before Start already sees it.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -15,10 +15,10 @@ public class LoadLevelDataBase : MonoBehaviour
 	void Awake()
 	{
 		LevelDataBase = this;
+		UnlockLevelCount = PlayerPrefs.GetInt(StringManager.UnlockLevelCount, 1);
 	}
 	void Start()
 	{
-		UnlockLevelCount = PlayerPrefs.GetInt(StringManager.UnlockLevelCount, 1);
 		Debug.Log("[LoadLevelDataBase] Unlock level count:  " + UnlockLevelCount);
 	}
 

@@ -1,7 +1,7 @@
 /*
  * On click, posts GameManager's score to the leaderboard and then opens it, logging the player in
- * first when needed. The OpenPanel flag is set at the start of every click. It is cleared on a
- * successful post, or at once when the login does not succeed.
+ * first when needed. The OpenPanel flag is set at the start of every click. It is cleared when the
+ * post ends, whether or not it succeeds, or at once when the login does not succeed.
  */
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -34,6 +34,7 @@ public class PostScore : MonoBehaviour, IPointerClickHandler
                     {
                         // A failed post is only logged; the leaderboard is not shown.
                         Debug.Log("Posting score failed " + postHighscoreException);
+                        Check.OpenPanel = false;
                     }
                 });
         }
@@ -59,9 +60,9 @@ public class PostScore : MonoBehaviour, IPointerClickHandler
                             else
                             {
                                 Debug.Log("Posting score failed " + postHighscoreException);
+                                Check.OpenPanel = false;
                             }
                         });
-                    Check.OpenPanel = false;
                 }
                 else
                 {

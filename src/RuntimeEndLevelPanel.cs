@@ -30,7 +30,7 @@ public class RuntimeEndLevelPanel : MonoBehaviour
     [Space(20)]
     public int BonusCoinsReward = 0;
     /// <summary>
-    /// Set only for levels 4 and 5 on Normal or Hard; elsewhere it keeps its previous value, which
+    /// Set only for level 3 on Hard and levels 4 and 5 on Normal or Hard; elsewhere it keeps its previous value, which
     /// the rewards text shows.
     /// </summary>
     public int CrystalsReward = 0;
@@ -135,9 +135,10 @@ public class RuntimeEndLevelPanel : MonoBehaviour
                         break;
                     case DifficultConfig.Hard:
                         BonusCoinsReward = 35;
+                        CrystalsReward = 1;
                         DataBase.TotalKillCount += GameManager.Manager.EnemiesKilledcount;
                         DataBase.MoneyCount += totalScore / 2 + BonusCoinsReward;
-                        DataBase.CrystalCount += 1;
+                        DataBase.CrystalCount += CrystalsReward;
                         break;
                 }
 
@@ -238,10 +239,10 @@ public class RuntimeEndLevelPanel : MonoBehaviour
         TotalTimeText.text = GameManager.Manager.FormatTime(TimeCompleted);
         ExperienceText.text = ExpirienceCompleted.ToString();
         KilledTextText.text = Kill.ToString();
-        // Example: 400 seconds, 30 experience, 20 kills and a bonus of 5 give (1000 - 400) / 10 +
-        // 30 + 40 + 5 = 135. The time is truncated to whole seconds and the division is integer,
-        // so 405 seconds also gives 59 from the time term.
-        totalScore = (LEVEL_TIME_COMPLETED_MODIFICATOR - (int)TimeCompleted) / 10 + (ExpirienceCompleted) + (Kill * 2) + BonusCoinsReward;
+        // Example: 400 seconds, 30 experience and 20 kills give (1000 - 400) / 10 + 30 + 40 = 130.
+        // The time is truncated to whole seconds and the division is integer, so 405 seconds also
+        // gives 59 from the time term. The bonus is not part of the score: it is set afterwards.
+        totalScore = (LEVEL_TIME_COMPLETED_MODIFICATOR - (int)TimeCompleted) / 10 + (ExpirienceCompleted) + (Kill * 2);
         GameManager.Manager.Scores = totalScore;
     }
    

@@ -23,8 +23,8 @@ public class SpawningEnemiesZones : MonoBehaviour
 
 	void disableAllEnemiesInTrigger(BoxCollider col)
 	{
-		// OverlapBox takes half extents, hence size / 2.
-		allOverlappingColliders = Physics.OverlapBox(transform.position, col.size / 2f, transform.rotation, targetLayer);
+		// OverlapBox takes half extents, hence size / 2; the box is the collider's, offset and scaled.
+		allOverlappingColliders = Physics.OverlapBox(transform.TransformPoint(col.center), Vector3.Scale(col.size, transform.lossyScale) / 2f, transform.rotation, targetLayer);
 		foreach (var item in allOverlappingColliders)
 		{
 			if (item.CompareTag("Flesh"))
@@ -70,7 +70,7 @@ public class SpawningEnemiesZones : MonoBehaviour
 	void OnDrawGizmos()
 	{
 		Gizmos.color = new Color(1f, 0f, 0f, 0.15f);
-		Gizmos.DrawCube(transform.position, GetComponent<BoxCollider>().size);
+		Gizmos.DrawCube(transform.TransformPoint(GetComponent<BoxCollider>().center), Vector3.Scale(GetComponent<BoxCollider>().size, transform.lossyScale));
 	}
 
 	void Update()

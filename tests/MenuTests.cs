@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class MenuTests : Play
@@ -65,7 +66,10 @@ public class MenuTests : Play
         ToMenu();
         Run("click LoginBtn");
         Assert.True(Drawn("Login on Random Dungeon"));
-        Run("gui Create an Account", "type 1 bob@x", "type 2 Bob", "type 3 pw", "gui Register", "");
+        // Capitals typed into a field are no shortcuts.
+        Run("gui Create an Account", "type 1 bob@x", "type 2 Bob", "type 3 pw", "key shift+P", "key shift+L");
+        Assert.True(Drawn("Register"));
+        Run("gui Register", "");
         Assert.Equal("Welcome, Bob", Text("Greeting"));
         Assert.False(Active("LoginBtn"));
         Assert.False(Check.OpenPanel);
@@ -160,6 +164,13 @@ public class MenuTests : Play
         Assert.False(Active("MissionsChoseCamera"));
         Run("click StartBtn", "", "click Mission2Start");
         Assert.Equal("Mission2", Scene);
+
+        // A list enabled before the database's Start already has the count.
+        SceneManager.LoadScene("MenuLevel");
+        Run("");
+        Find("MissionsChoseCamera").SetActive(true);
+        Run("");
+        Assert.True(Active("Mission2Start"));
     }
 
     [Fact]

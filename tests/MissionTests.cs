@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -128,6 +129,16 @@ public class MissionTests : Play
         Run("walk EnemyZone");
         Assert.True(Active("Enemy1") && Active("Enemy2"));
         Run("leave EnemyZone");
+        Assert.False(Active("Enemy1") || Active("Enemy2"));
+
+        // The box is the collider's, wherever its centre and scale put it.
+        SceneManager.LoadScene("Mission1");
+        Run("");
+        var zone = Find("EnemyZone");
+        zone.transform.position = new Vector3(30, 0, 0);
+        zone.transform.localScale = new Vector3(0.5f, 1, 1);
+        zone.GetComponent<BoxCollider>().center = new Vector3(60, 0, 0);
+        Run("");
         Assert.False(Active("Enemy1") || Active("Enemy2"));
     }
 

@@ -26,6 +26,7 @@ public class RandomMapTests : Play
         Assert.NotEmpty(enemies);
         Assert.All(enemies, e => Assert.Equal("HardNPC(Clone)", e.name));
         Assert.All(enemies, e => Assert.True(Vector3.Distance(e.transform.position, Find("PlayerCollider").transform.position) >= 1));
+        Assert.All(enemies, e => Assert.Equal(0, e.transform.forward.y, 4));
     }
 
     [Fact]
@@ -42,19 +43,19 @@ public class RandomMapTests : Play
     public void ExitScoresTheRunCreditsTheRewardsCountsUpAndSaves()
     {
         Load("RandomMap");
-        Settings.DunLevel = 2;
-        Settings.Difficult = DifficultConfig.Normal;
+        Settings.DunLevel = 3;
+        Settings.Difficult = DifficultConfig.Hard;
         Run("wait 4", "walk ExpPickup", "key F");
         Run("kill " + Object.FindObjectsOfType<AI>()[0].name, "walk LevelEnd");
         Assert.True(Active("EndPanel"));
         Assert.Equal(("00:04", "1", "1"), (Text("TimeText"), Text("ExperienceText"), Text("KillsText")));
-        // (1000 - 4) / 10 + 1 experience + 2 per kill = 102; half of it and the size-2 Normal bonus of 15.
-        Assert.Equal((66, 1), (Data.MoneyCount, Data.TotalKillCount));
+        // (1000 - 4) / 10 + 1 experience + 2 per kill = 102; half of it and the size-3 Hard bonus of 35, and a crystal.
+        Assert.Equal((86, 1, 1), (Data.MoneyCount, Data.TotalKillCount, Data.CrystalCount));
         Run("wait 3.5");
         Assert.NotEqual("102", Text("ScoreText"));
         Run("wait 3");
-        Assert.Equal(("102", "66", "0"), (Text("ScoreText"), Text("CoinsRewardText"), Text("CrystalsRewardText")));
-        Assert.Equal((66, 1), (PlayerPrefs.GetInt("TotalMoney"), PlayerPrefs.GetInt("TotalKillCount")));
+        Assert.Equal(("102", "86", "1"), (Text("ScoreText"), Text("CoinsRewardText"), Text("CrystalsRewardText")));
+        Assert.Equal((86, 1), (PlayerPrefs.GetInt("TotalMoney"), PlayerPrefs.GetInt("TotalKillCount")));
     }
 
     [Fact]
@@ -89,5 +90,10 @@ public class RandomMapTests : Play
         Assert.Equal((0, 1, 0), (PlayerPrefs.GetInt("TotalMoney"), PlayerPrefs.GetInt("UnlockLevelCount"), Data.MoneyCount));
         Run("click NewGameBtn");
         Assert.Equal("MenuLevel", Scene);
+
+        PlayerPrefs.SetInt("TotalMoney", 50);
+        Load("FinalLevel");
+        Run("click NewGameBtn");
+        Assert.Equal(0, PlayerPrefs.GetInt("TotalMoney"));
     }
 }

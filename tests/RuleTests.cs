@@ -18,7 +18,6 @@ public class RuleTests : Play
         GameManager.Manager.EnemiesKilledcount = 20;
         int[,] bonus = { { 2, 5, 10 }, { 5, 15, 25 }, { 5, 25, 35 }, { 15, 45, 65 }, { 25, 55, 85 } };
         int[,] crystals = { { 0, 0, 0 }, { 0, 0, 0 }, { 0, 0, 1 }, { 0, 1, 2 }, { 0, 2, 3 } };
-        int previousBonus = 0;
         for (int size = 0; size <= 5; size++)
             foreach (DifficultConfig difficulty in Enum.GetValues<DifficultConfig>())
             {
@@ -31,11 +30,9 @@ public class RuleTests : Play
                     Assert.Equal((0, 0, 0), (Data.MoneyCount, Data.CrystalCount, Data.TotalKillCount));
                     continue;
                 }
-                // The score takes the bonus of the panel's previous run: 60 for the time, 30, 40 for the kills.
-                int score = 130 + previousBonus;
-                previousBonus = bonus[size - 1, (int)difficulty];
-                Assert.Equal(score, GameManager.Manager.Scores);
-                Assert.Equal((score / 2 + previousBonus, crystals[size - 1, (int)difficulty], 20), (Data.MoneyCount, Data.CrystalCount, Data.TotalKillCount));
+                // 60 for the time, 30, 40 for the kills, and no bonus from the panel's previous run.
+                Assert.Equal(130, GameManager.Manager.Scores);
+                Assert.Equal((65 + bonus[size - 1, (int)difficulty], crystals[size - 1, (int)difficulty], 20), (Data.MoneyCount, Data.CrystalCount, Data.TotalKillCount));
             }
         Assert.Equal("02:05", GameManager.Manager.FormatTime(125.7f));
     }

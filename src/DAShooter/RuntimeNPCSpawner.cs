@@ -60,7 +60,7 @@ namespace DAShooter
                             var npcTemplateEasy = npcTemplatesEasy[indexEasy];
                             // The integer overload of Random.Range excludes its upper bound, so
                             // the yaw is 0 to 269 degrees.
-                            var pickEasy = Instantiate(npcTemplateEasy, position, Quaternion.Euler(position.x, Random.Range(0,270), position.z));
+                            var pickEasy = Instantiate(npcTemplateEasy, position, Quaternion.Euler(0, Random.Range(0,270), 0));
                             if (parentObject != null)
                             {
                                 pickEasy.transform.parent = parentObject.transform;
@@ -70,7 +70,7 @@ namespace DAShooter
                         case DifficultConfig.Normal:
                             int indexNormal = Random.Range(0, npcTemplatesNormal.Length);
                             var npcTemplateNormal = npcTemplatesNormal[indexNormal];
-                            var pickNormal = Instantiate(npcTemplateNormal, position,Quaternion.Euler(position.x, Random.Range(0,270), position.z));
+                            var pickNormal = Instantiate(npcTemplateNormal, position,Quaternion.Euler(0, Random.Range(0,270), 0));
                             if (parentObject != null)
                             {
                                 pickNormal.transform.parent = parentObject.transform;
@@ -79,7 +79,7 @@ namespace DAShooter
                         case DifficultConfig.Hard:
                             int indexHard = Random.Range(0, npcTemplatesHard.Length);
                             var npcTemplateHard = npcTemplatesHard[indexHard];
-                            var pickHard = Instantiate(npcTemplateHard, position, Quaternion.Euler(position.x, Random.Range(0,270), position.z));
+                            var pickHard = Instantiate(npcTemplateHard, position, Quaternion.Euler(0, Random.Range(0,270), 0));
                             if (parentObject != null)
                             {
                                 pickHard.transform.parent = parentObject.transform;

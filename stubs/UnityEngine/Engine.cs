@@ -41,6 +41,7 @@ namespace UnityEngine
             activeScene = -1;
             frame = 0;
             QuitRequested = false;
+            GUIUtility.keyboardControl = 0;
             Time.scaled = Time.real = 0;
             Time.timeScale = 1f;
             Screen.fullScreen = false;
@@ -117,6 +118,7 @@ namespace UnityEngine
         public static void Click(Vector2 position)
         {
             mouse = position;
+            GUIUtility.keyboardControl = 0;
             events.Add(new Event { type = EventType.MouseDown, mousePosition = position });
             events.Add(new Event { type = EventType.MouseUp, mousePosition = position });
         }

@@ -61,6 +61,12 @@ namespace UnityEngine
         public GUIStyle label = new GUIStyle(), box = new GUIStyle();
     }
 
+    // The text field that has the keyboard: the last one typed into, until a click; 0 for none.
+    public static class GUIUtility
+    {
+        public static int keyboardControl;
+    }
+
     // One drawn item: its kind, place, text (or texture name), whether it was enabled, and a text field's number.
     public record DrawItem(string Kind, Rect Rect, string Text, bool Enabled, int Field);
 
@@ -91,7 +97,7 @@ namespace UnityEngine
         static string Field(string kind, Rect rect, string text)
         {
             int n = ++fields;
-            if (enabled && typed.Remove(n, out var t)) text = t;
+            if (enabled && typed.Remove(n, out var t)) (text, GUIUtility.keyboardControl) = (t, n);
             Add(kind, rect, kind == "password" ? new string('*', (text ?? "").Length) : text, n);
             return text;
         }

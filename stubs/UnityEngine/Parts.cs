@@ -18,6 +18,7 @@ namespace UnityEngine
     public class BoxCollider : Collider
     {
         public Vector3 size = new Vector3(1, 1, 1);
+        public Vector3 center;
     }
 
     public static class Physics
