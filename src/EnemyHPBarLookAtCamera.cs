@@ -44,7 +44,7 @@ public class EnemyHPBarLookAtCamera : MonoBehaviour
                 {
                     // For example, 30 current points against 60 starting points gives a fill of
                     // 0.5.
-                    FlipHpImage.fillAmount = (float)health.hitPoints / (float)hp;
+                    FlipHpImage.fillAmount = health.hitPoints / hp;
                 }
             }
         }

@@ -213,7 +213,7 @@ public class GameManager : MonoBehaviour
         MoneyCountText.text = MoneyCount.ToString();
         CrysalsCountText.text = CrystalsCount.ToString();
         // For example, weapon damage 25 and bonus damage 3 show as "25 + 3".
-        DamageText.text = (weapondamage + " + " + AdditionalDamage).ToString();
+        DamageText.text = weapondamage + " + " + AdditionalDamage;
         MaximumHealthBottleCountText.text = MaxHealthBottleCount.ToString();
 
         Timer += Time.deltaTime;
@@ -572,7 +572,6 @@ public class GameManager : MonoBehaviour
     {
         int minutes = (int)Mathf.Floor(time / 60);
         int seconds = ((int)time) % 60;
-        int fraction = ((int)(time * 100)) % 100;
 
         return string.Format("{0:00}:{1:00}", minutes, seconds);
 
