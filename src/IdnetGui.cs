@@ -456,16 +456,12 @@ public class IdnetGui : MonoBehaviour
             // forgot-password link and the leaderboard nicknames.
             if (ev.type == EventType.MouseDown && logoRect.Contains(ev.mousePosition))
             {
-                string url = $"https://www.id.net";
+                string url = "https://www.id.net";
                 Idnet.I.DomInjection(url);
             }
 
             if (GUI.Button(
-                new Rect(
-                        BoxRect.x + (BoxRect.width - Gui.CompanyLogo.width - bottomValueOffset ),
-                        BoxRect.y + (BoxRect.height - Gui.CompanyLogo.height - bottomValueOffset),
-                        Gui.CompanyLogo.width,
-                        Gui.CompanyLogo.height),
+                logoRect,
                 Gui.CompanyLogo,
                 Gui.linkStyle))
             {
@@ -609,7 +605,7 @@ public class IdnetGui : MonoBehaviour
             Rect forgotPswdRect = new Rect(ScreenCenter.x + 58f, ScreenCenter.y + 60f, 80f, 15);
             if (ev.type == EventType.MouseDown && forgotPswdRect.Contains(ev.mousePosition))
             {
-                string url = $"https://www.id.net/accounts/password/new";
+                string url = "https://www.id.net/accounts/password/new";
                 Idnet.I.DomInjection(url);
             }
 
@@ -928,11 +924,11 @@ public class IdnetGui : MonoBehaviour
             {
                 // Mode buttons appear only for logged-in users. Each is ContentRect.width / 4.58
                 // wide, about 83 pixels for a 380-wide area.
-                var week = ContentRect.width / 4.58f; 
-                DrawLeaderboardModeButton(ContentRect.y + verticalPos, week, 18, "Today", 0);
-                DrawLeaderboardModeButton(ContentRect.y + verticalPos, week, 18, "7 Days", 1);
-                DrawLeaderboardModeButton(ContentRect.y + verticalPos, week, 18, "30 Days", 2);
-                DrawLeaderboardModeButton(ContentRect.y + verticalPos, week, 18, "All Time", 3);
+                var modeButtonWidth = ContentRect.width / 4.58f; 
+                DrawLeaderboardModeButton(ContentRect.y + verticalPos, modeButtonWidth, 18, "Today", 0);
+                DrawLeaderboardModeButton(ContentRect.y + verticalPos, modeButtonWidth, 18, "7 Days", 1);
+                DrawLeaderboardModeButton(ContentRect.y + verticalPos, modeButtonWidth, 18, "30 Days", 2);
+                DrawLeaderboardModeButton(ContentRect.y + verticalPos, modeButtonWidth, 18, "All Time", 3);
             }
             verticalPos += 45f;
             GUI.skin.label.fontSize = 20;
@@ -1032,9 +1028,8 @@ public class IdnetGui : MonoBehaviour
                 {
                     Nickname = "Anonymous";
                 }
-                var leaderboardIndex = i;
                 // On page 3, the fifth row (i = 4) is shown as rank 25.
-                leaderboardIndex += globalPosition;
+                var leaderboardIndex = i + globalPosition;
                 // The current user's own row is drawn in grey, found by matching Pid.
                 Gui.leaderboardeStyle.normal.textColor = Idnet.User.Current.Pid == highscores[i].Pid ? Color.grey : Color.black;
                 GUI.Label(new Rect(ContentRect.x + 31.481482f, ContentRect.y + verticalPos, 85f, 18f), $"<color=grey>{leaderboardIndex}.</color>", Gui.leaderboardeStyle);
@@ -1055,7 +1050,7 @@ public class IdnetGui : MonoBehaviour
                 }
     
                 if (GUI.Button(
-                   new Rect(ContentRect.x + 62.962963f, ContentRect.y + verticalPos, leaderboardNameWidth, 18f),
+                   leaderboardRect,
                    Nickname,
                    Gui.leaderboardelinkStyle))
                 {
@@ -1078,7 +1073,7 @@ public class IdnetGui : MonoBehaviour
                 Gui.leaderboardeStyle.alignment = TextAnchor.UpperRight;
                 // The date column is placed after the name column and another 85 pixels, and RDate
                 // is shown in upper case.
-                GUI.Label(new Rect(ContentRect.x + 80.18868f + leaderboardNameWidth + 85f, ContentRect.y + verticalPos, 85f, 18f), $"<color=grey>" + highscores[i].RDate.ToUpper() + "</color>", Gui.leaderboardeStyle);
+                GUI.Label(new Rect(ContentRect.x + 80.18868f + leaderboardNameWidth + 85f, ContentRect.y + verticalPos, 85f, 18f), "<color=grey>" + highscores[i].RDate.ToUpper() + "</color>", Gui.leaderboardeStyle);
                 Gui.leaderboardeStyle.alignment = TextAnchor.UpperLeft;
                 verticalPos += 19f;
             }

@@ -118,10 +118,10 @@ namespace DAShooter
             // once. Inside a loop over childCount, that would shift the indices and skip every
             // other child.
             List<GameObject> children = new List<GameObject>();
-            Transform transform = parentObject.transform;
-            for (int i = 0; i < transform.childCount; i++)
+            Transform parentTransform = parentObject.transform;
+            for (int i = 0; i < parentTransform.childCount; i++)
             {
-                GameObject npcChild = parentObject.transform.GetChild(i).gameObject;
+                GameObject npcChild = parentTransform.GetChild(i).gameObject;
                 children.Add(npcChild);
             }
 
